@@ -459,9 +459,9 @@ namespace LanneRen
         public void RewardVideoRewarded()
         {
             gameOverView.Hide();
+            isVideoAds = true;
             gameOverView.ShowLose(false);
 
-            isVideoAds = true;
             currentState = "Hint";
             GameoverAds.Instance.ShowAd();
             hintView.Show(_tempId);

@@ -47,13 +47,10 @@ namespace LanneRen
                 obj.transform.SetParent(parent.transform);
                 subCreatePresenter[i] = obj;
 
-                // With parent id "2", the first pass turns index 1 into "21".
+                // With parent id "2", index 1 becomes "21"; the parent's id already carries its
+                // ancestors' ids.
                 obj.id = i.ToString();
-
-                do
-                {
-                    obj.id = parent.id + obj.id;
-                } while (parent.parent != null);
+                obj.id = parent.id + obj.id;
             }
         }
 

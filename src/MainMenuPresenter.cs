@@ -91,11 +91,7 @@ namespace LanneRen
     isAbleBack = false;
     ChangeSceneManager.nextScene = "Create Chronology";
     changeSceneView.Play();
-});    
-mainMenuView.keluarBtn.OnClickAsObservable().TakeUntilDisable(mainMenuView.gameObject).Subscribe(_ =>
-    {
-        Application.Quit();
-    });
+});
 
         }
 

@@ -1,0 +1,8 @@
+namespace LanneRen
+{
+    public enum Genre
+    {
+        MEN,
+        WOMEN
+    }
+}
