@@ -2,6 +2,7 @@
 // loads "Loading", then reads one command a line: click NAME, click NAME DX DY, key escape,
 // wait SECONDS, look, quit.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -49,7 +50,7 @@ public static class Program
             Input.keyDown = KeyCode.Escape;
             PlayerLoop.Frame();
         }
-        else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], out seconds))
+        else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
         {
             for (int i = 0; i < Math.Round(seconds * PlayerLoop.framesPerSecond); i++)
             {
