@@ -149,7 +149,7 @@ namespace LanneRen
 
         /// <summary>
         /// Only normal play (replayId 9999) records progress. It marks the current story as played,
-        /// and the counter grows on every win, even when the same story is won twice.
+        /// and the counter grows only on the story's first win.
         /// </summary>
         private void Win()
         {
@@ -161,7 +161,10 @@ namespace LanneRen
                     tempCountPlayed = ES2.Load<int>(countPlayedKey);
                 }
 
-                ES2.Save(tempCountPlayed + 1, countPlayedKey);
+                if (!(ES2.Exists(playedKey + _tempId) && ES2.Load<bool>(playedKey + _tempId)))
+                {
+                    ES2.Save(tempCountPlayed + 1, countPlayedKey);
+                }
                 ES2.Save(true, playedKey + _tempId);
             }
         }

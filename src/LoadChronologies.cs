@@ -54,18 +54,18 @@ namespace LanneRen
                 {
                     string id = Utility.idConvert(i);
 
-                    // An id that is already stored is left alone and does not raise the saved
+                    // An id that is already stored is left alone but still raises the saved
                     // count.
                     if (!ES2.Exists(savedKey + id))
                     {
                         string chronology = Resources.Load<TextAsset>("Chronologies/chronology-" + id).text;
                         ES2.Save<string>(chronology, savedKey + id);
-
-                        // The count is saved after each file, so if the copy stops partway it
-                        // picks up at the next missing id.
-                        countSaved++;
-                        ES2.Save<int>(countSaved, countSavedKey);
                     }
+
+                    // The count is saved after each file, so if the copy stops partway it picks
+                    // up at the next missing id.
+                    countSaved++;
+                    ES2.Save<int>(countSaved, countSavedKey);
                     Debug.Log("local" + id);
                 }
             }
@@ -121,10 +121,6 @@ namespace LanneRen
                                 // The text is stored before the count is raised, so the count
                                 // never covers a file that was not written.
                                 ES2.Save<string>(wChronology.text, savedKey + id);
-                                countSaved++;
-                                ES2.Save<int>(countSaved, countSavedKey);
-                                countLoaded++;
-                                loading2View.ChangeValue(countLoaded, totalCountCloud);
                             }
                             else
                             {
@@ -136,6 +132,11 @@ namespace LanneRen
                                 break;
                             }
                         }
+                        // An id that is already stored counts as loaded too.
+                        countSaved++;
+                        ES2.Save<int>(countSaved, countSavedKey);
+                        countLoaded++;
+                        loading2View.ChangeValue(countLoaded, totalCountCloud);
                         Debug.Log("cloud" + id);
                     }
                 }

@@ -33,9 +33,8 @@ namespace LanneRen
                 MainMenuPresenter.Instance.Show();
             });
 
-            // This subscription ends when the presenter itself is disabled, not when the shirt
-            // view is.
-            shirtMenuView.cabinetBtn.OnClickAsObservable().TakeUntilDisable(gameObject).Subscribe(_ =>
+            // Like the back button's, this subscription ends when the shirt view is disabled.
+            shirtMenuView.cabinetBtn.OnClickAsObservable().TakeUntilDisable(shirtMenuView.gameObject).Subscribe(_ =>
             {
                 BuyShirt();
             });

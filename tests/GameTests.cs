@@ -81,6 +81,13 @@ public class GameTests
         Assert.DoesNotContain("local", again);
         Assert.DoesNotContain("cloud", again);
         Assert.Equal("mainkan: - MAINKAN -", Line("mainkan"));
+
+        // Stopped after a file was stored but before the count was raised.
+        ES2.Save(1, "Saved/count");
+        Assert.Contains("Count Saved : 2", Capture(Program.Start));
+        Run("wait 1");
+        Assert.Equal(4, ES2.Load<int>("Saved/count"));
+        Assert.Equal("mainkan: - MAINKAN -", Line("mainkan"));
     }
 
     [Fact]
@@ -154,6 +161,9 @@ public class GameTests
         Assert.True(Persistence.peka.Value > 0);
         Assert.Equal("duit: DUIT : " + Persistence.peka.Value, Line("duit"));
         Assert.Equal("peka tertinggi: Peka tertinggi loe : " + Persistence.peka.Value, Line("peka tertinggi"));
+        Assert.Equal(1, ES2.Load<int>("Played/count"));
+        ChatPresenter.Instance.Restart(true);
+        PlayTo(0);
         Assert.Equal(1, ES2.Load<int>("Played/count"));
         Run("click lanjut");
         Assert.NotEqual(first, Line("by"));
