@@ -72,7 +72,7 @@ namespace LanneRen
         private Vector3 _previousMousePosition;
         private float _mouseDownRange = 20f;
 
-        private int _tempId;
+        private int _chronologyIndex;
 
         private void Start()
         {
@@ -161,11 +161,11 @@ namespace LanneRen
                     tempCountPlayed = ES2.Load<int>(countPlayedKey);
                 }
 
-                if (!(ES2.Exists(playedKey + _tempId) && ES2.Load<bool>(playedKey + _tempId)))
+                if (!(ES2.Exists(playedKey + _chronologyIndex) && ES2.Load<bool>(playedKey + _chronologyIndex)))
                 {
                     ES2.Save(tempCountPlayed + 1, countPlayedKey);
                 }
-                ES2.Save(true, playedKey + _tempId);
+                ES2.Save(true, playedKey + _chronologyIndex);
             }
         }
 
@@ -333,7 +333,7 @@ namespace LanneRen
                     if (isVideoAds)
                     {
                         isVideoAds = false;
-                        index = _tempId;
+                        index = _chronologyIndex;
                     }
                     else
                     {
@@ -360,7 +360,7 @@ namespace LanneRen
                     byTextView.ChangeValue(chronology["made_by"].ToString());
 
                     // Remembered for Win, for hints, and for reloading after an ad.
-                    _tempId = index;
+                    _chronologyIndex = index;
                     Debug.Log("Chronology baru");
 
                     expressionView.ChangeExpression("men", chronology["startExpression"][0].ToString());
@@ -393,25 +393,25 @@ namespace LanneRen
         }
 
         /// <summary>
-        /// Handles the a-th option. The optionText, optionExpression, score and optionTarget arrays
-        /// must be parallel and each hold index a.
+        /// Handles the option at index. The optionText, optionExpression, score and optionTarget
+        /// arrays must be parallel and each hold that index.
         /// </summary>
-        public void ChooseOption(int a)
+        public void ChooseOption(int index)
         {
-            chatView.ChatText(GetData("subject"), GetArrayData("optionText")[a]);
-            expressionView.ChangeExpression(GetData("subject"), GetArrayData("optionExpression")[a]);
+            chatView.ChatText(GetData("subject"), GetArrayData("optionText")[index]);
+            expressionView.ChangeExpression(GetData("subject"), GetArrayData("optionExpression")[index]);
 
             if (ReplayMenuPresenter.replayId == 9999)
             {
                 // In normal play, the same score is added to both peka and duit. The score text
                 // must parse as an integer, or int.Parse throws.
-                Persistence.peka.Value += int.Parse(GetArrayData("score")[a]);
-                Persistence.duit.Value += int.Parse(GetArrayData("score")[a]);
+                Persistence.peka.Value += int.Parse(GetArrayData("score")[index]);
+                Persistence.duit.Value += int.Parse(GetArrayData("score")[index]);
             }
 
             // Treated as plain text, so the next prompt says tap rather than choose.
             chronologyCurrentStatus = "text";
-            chronologyCurrentID = GetArrayData("optionTarget")[a];
+            chronologyCurrentID = GetArrayData("optionTarget")[index];
             chatView.DestroyOption();
             NewDelayText();
 
@@ -467,7 +467,7 @@ namespace LanneRen
 
             currentState = "Hint";
             GameoverAds.Instance.ShowAd();
-            hintView.Show(_tempId);
+            hintView.Show(_chronologyIndex);
             // The game-over ad is shown and then hidden 0.3 s later.
             StartCoroutine(hideAdManual());
         }

@@ -51,8 +51,8 @@ namespace LanneRen
 			}
 			else
 			{
-				JsonData playedPeriod = JsonMapper.ToObject(ES2.Load<string>(savedKey + Utility.idConvert(id)));
-				hintText.text = playedPeriod["hint"].ToString();
+				JsonData chronology = JsonMapper.ToObject(ES2.Load<string>(savedKey + Utility.idConvert(id)));
+				hintText.text = chronology["hint"].ToString();
 			}
 
 			// The ad is hidden while the hint is shown and shown again on Hide, so Show and Hide
