@@ -124,7 +124,7 @@ namespace LanneRen
                             }
                             else
                             {
-                                ChangeView3();
+                                ChangeViewError();
 
                                 Debug.Log("error : " + wChronology.error);
                                 // Stops at the first failed file. Files already saved are kept,
@@ -148,7 +148,7 @@ namespace LanneRen
             }
             else
             {
-                ChangeView3();
+                ChangeViewError();
 
                 Debug.Log("error : " + wCountCloud.error);
             }
@@ -174,7 +174,7 @@ namespace LanneRen
         /// The error view offers skip and retry. Its subscriptions end when the view is disabled,
         /// so each time it is shown again the handlers are added fresh rather than stacked.
         /// </summary>
-        void ChangeView3()
+        void ChangeViewError()
         {
             loading1View.gameObject.SetActive(false);
             loading2View.gameObject.SetActive(false);
