@@ -49,8 +49,7 @@ namespace LanneRen
 
                 // With parent id "2", index 1 becomes "21"; the parent's id already carries its
                 // ancestors' ids.
-                obj.id = i.ToString();
-                obj.id = parent.id + obj.id;
+                obj.id = parent.id + i;
             }
         }
 
